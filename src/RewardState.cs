@@ -79,9 +79,9 @@ public class RewardState : IState {
 			idx = 1;
 			SetActive(false);
 
-			controller.Set(controller.gameOverState);
-
 			NotifyAnalytics();
+
+			controller.Set(controller.gameOverState);
 			return;
 		}
 		if (anim.isPlaying) {
