@@ -12,7 +12,7 @@ public class Scene
 	public readonly GameObject canvas;
 	public readonly Controller controller;
 	public readonly ShareImage shareImage;
-	public readonly GameObject room, tomb, content, lanePrefab, music, background, recycleBin, bgDetact;
+	public readonly GameObject room, tomb, content, lanePrefab, music, background, recycleBin, bgDetact, wave;
 
 	/// <summary>Each character: name, sku, description, mission type and value (the price for coin).</summary>
 	static readonly (string name, string des, CharacterInfo.MissionType type, int value)[] characters = {
@@ -61,7 +61,7 @@ public class Scene
 		GameObject coin = Make("coin", prefabs, "Coin");
 		coin.AddComponent<BoxCollider>();
 		coin.AddComponent<Coin>();
-		lanePrefab = Make("lane", prefabs);
+		lanePrefab = Make("lane", prefabs, Spwaner.TAG);
 		lanePrefab.AddComponent<BoxCollider>().size = new Vector3(1, 1, 2);
 		Spwaner lane = lanePrefab.AddComponent<Spwaner>();
 		lane.spwanCoinChances = 50;
@@ -91,6 +91,7 @@ public class Scene
 		sparkC.MAX_POWER = 300;
 		GameObject ripple = Make("ripple", prefabs, "RockRipple");
 		ripple.AddComponent<MeshRenderer>();
+		ripple.AddComponent<BoxCollider>();
 		Ripple rippleC = ripple.AddComponent<Ripple>();
 		rippleC.childRenderer = Make("ring", ripple).AddComponent<MeshRenderer>();
 		rippleC.SORTING_LAYER_NAME = "Water";
@@ -126,6 +127,8 @@ public class Scene
 		GameObject background2 = Make("Background2", root);
 		background2.transform.position = new Vector3(-40, -1, 0);
 		background2.AddComponent<Background>().areaLength = 40;
+		foreach (GameObject area in new[] { background, background2 })
+			area.AddComponent<BoxCollider>();
 		bgDetact = Make("BGDetact", root);
 		bgDetact.AddComponent<BoxCollider>();
 		bgDetact.AddComponent<BGDetact>();
@@ -183,6 +186,7 @@ public class Scene
 		// Scenery: the spray spawner is a child of the first background, which shows it again.
 		GameObject spraySpawner = Make("SpraySpawner", background, "SparkSpawner");
 		spraySpawner.transform.position = new Vector3(-6, -1, 4);
+		spraySpawner.AddComponent<BoxCollider>();
 		SpraySpawner spraySpawnerC = spraySpawner.AddComponent<SpraySpawner>();
 		spraySpawnerC.ripplePooler = ripplePool;
 		spraySpawnerC.clonableSpray = spark;
@@ -191,7 +195,7 @@ public class Scene
 		Background backgroundC = background.AddComponent<Background>();
 		backgroundC.areaLength = 40;
 		backgroundC.childs = new[] { spraySpawner };
-		GameObject wave = Make("Wave", root);
+		wave = Make("Wave", root);
 		wave.transform.position = new Vector3(-10, -1, 3);
 		GameObject waveRock = Make("waveRock", wave);
 		Wave waveC = wave.AddComponent<Wave>();
