@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Host
 {
-	public const string Help = "Commands: tap, back, credit, character, select, buy, coin, ads, link1, link2, share, scroll N, land, fall, wait N, help, quit";
+	const string Help = "Commands: tap, back, credit, character, select, buy, coin, ads, link1, link2, share, scroll N, land, fall, wait N, help, quit";
 
 	public readonly Scene scene;
 	readonly Dictionary<string, (GameObject button, Action press)> buttons;

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 /// </summary>
 public class Scene
 {
-	public readonly GameObject root = new GameObject("Scene");
-	public readonly GameObject prefabs = new GameObject("Prefabs");
+	readonly GameObject root = new GameObject("Scene");
+	readonly GameObject prefabs = new GameObject("Prefabs");
 	public readonly GameObject canvas;
 	public readonly Controller controller;
 	public readonly ShareImage shareImage;
