@@ -19,6 +19,7 @@ public class ShareImage : MonoBehaviour
     private Vector3 scorePos;
     private Vector3 titlePos;
     private CharacterInfo[] list;
+    private bool isAdsBtnShown;
 
     public Controller controller;
     public ScoreManager scoreManager;
@@ -118,6 +119,7 @@ public class ShareImage : MonoBehaviour
     private void hideGameOverPanel()
     {
         bool isEnable = false;
+        isAdsBtnShown = controller.btnAds.activeSelf;
         controller.panelBG.SetActive(isEnable);
         controller.btnSelection.SetActive(isEnable);
         controller.btnShare.SetActive(isEnable);
@@ -132,7 +134,7 @@ public class ShareImage : MonoBehaviour
         controller.panelBG.SetActive(isEnable);
         controller.btnSelection.SetActive(isEnable);
         controller.btnShare.SetActive(isEnable);
-        controller.btnAds.SetActive(isEnable);
+        controller.btnAds.SetActive(isAdsBtnShown);
         controller.overLabelScore.SetActive(isEnable);
         controller.overLabelBest.SetActive(isEnable);
     }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of shared/jobs.md, through the start's scene and commands.</summary>
+/// <summary>One test a job of the game, through the start's scene and commands.</summary>
 public class JobTests : GameTest
 {
 	[Fact]
@@ -187,6 +187,8 @@ public class JobTests : GameTest
 		Assert.Contains("overLabelScore \"2\"", Screen);
 		Assert.DoesNotContain("btnAds", Screen);
 		Assert.Contains("isSecondChance=True", output.ToString());
+		Do("share");
+		Assert.DoesNotContain("btnAds", Screen);
 		Do("select");
 		Assert.Same(C.titleState, C.Get());
 		Assert.True(C.player.activeSelf);

@@ -116,6 +116,32 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void AnItemEnteringALaneAddsAPlatformUpstreamAndAtItsEndIsDeactivated()
+	{
+		Load();
+		GameObject lane = Lanes()[0];
+		Spwaner spwaner = lane.GetComponent<Spwaner>();
+		GameObject end = spwaner.terminaterTrans.gameObject;
+		float start = spwaner.transform.position.z, dir = spwaner.itemMoveVector.z;
+		GameObject[] before = GameObject.FindGameObjectsWithTag(Item.TAG);
+		Collider other = C.player.GetComponent<Collider>();
+		lane.SendMessage("OnTriggerEnter", other);
+		end.SendMessage("OnTriggerEnter", other);
+		Assert.Equal(before, GameObject.FindGameObjectsWithTag(Item.TAG));
+		Assert.True(C.player.activeSelf);
+
+		GameObject item = before[0];
+		lane.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
+		GameObject added = GameObject.FindGameObjectsWithTag(Item.TAG).Except(before).Single();
+		float x = spwaner.transform.position.x;
+		float upstream = before.Where(o => System.Math.Abs(o.transform.position.x - x) < 0.01f).Min(o => (o.transform.position.z - start) * dir);
+		Assert.Equal(x, added.transform.position.x, 3);
+		Assert.True((added.transform.position.z - start) * dir < upstream);
+		end.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
+		Assert.False(item.activeSelf);
+	}
+
+	[Fact]
 	public void ObjectPoolGrowsOnlyWhenAllowedAndOtherwiseReturnsNull()
 	{
 		Engine.Reset(save);
