@@ -45,6 +45,11 @@ public abstract class GameTest : IDisposable
 	protected static GameObject[] Lanes() =>
 		GameObject.FindGameObjectsWithTag(Spwaner.TAG).OrderBy(l => -l.transform.position.x).ToArray();
 
+	/// <summary>The active items on a lane: its platforms, and its rocks, which sit half a unit off.</summary>
+	protected static GameObject[] LaneItems(GameObject lane) =>
+		GameObject.FindGameObjectsWithTag(Item.TAG)
+			.Where(o => Math.Abs(o.transform.position.x - lane.transform.position.x) <= 0.5f).ToArray();
+
 	public void Dispose()
 	{
 		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });

@@ -127,8 +127,7 @@ public class JobTests : GameTest
 		Assert.Equal(new[] { left, right, left, right, right, left }, lanes.Select(l => l.GetComponent<Spwaner>().direction));
 		for (int i = 0; i < lanes.Length; i++) {
 			Assert.Equal(-2f * (i + 1), lanes[i].transform.position.x, 3);
-			Item[] items = GameObject.FindGameObjectsWithTag(Item.TAG).Select(o => o.GetComponent<Item>())
-				.Where(item => System.Math.Abs(item.transform.position.x - lanes[i].transform.position.x) <= 0.5f).ToArray();
+			Item[] items = LaneItems(lanes[i]).Select(o => o.GetComponent<Item>()).ToArray();
 			Assert.True(items.Length >= 5);
 			Assert.All(items, item => Assert.Equal(i == 3, item.isRock));
 		}

@@ -106,9 +106,7 @@ public class RuleTests : GameTest
 		foreach (GameObject lane in Lanes().Take(2)) {
 			Spwaner spwaner = lane.GetComponent<Spwaner>();
 			float dir = spwaner.itemMoveVector.z, start = lane.transform.position.z, end = spwaner.terminaterTrans.position.z;
-			float[] zs = GameObject.FindGameObjectsWithTag(Item.TAG)
-				.Where(o => System.Math.Abs(o.transform.position.x - lane.transform.position.x) < 0.01f)
-				.Select(o => o.transform.position.z).ToArray();
+			float[] zs = LaneItems(lane).Select(o => o.transform.position.z).ToArray();
 			Assert.All(zs, z => Assert.True((end - z) * dir > 0));
 			Assert.True(zs.Min(z => (end - z) * dir) <= 3.5f);
 			Assert.Single(zs, z => (z - start) * dir < 0);
@@ -131,11 +129,10 @@ public class RuleTests : GameTest
 		Assert.True(C.player.activeSelf);
 
 		GameObject item = before[0];
+		float upstream = LaneItems(lane).Min(o => (o.transform.position.z - start) * dir);
 		lane.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
 		GameObject added = GameObject.FindGameObjectsWithTag(Item.TAG).Except(before).Single();
-		float x = spwaner.transform.position.x;
-		float upstream = before.Where(o => System.Math.Abs(o.transform.position.x - x) < 0.01f).Min(o => (o.transform.position.z - start) * dir);
-		Assert.Equal(x, added.transform.position.x, 3);
+		Assert.Equal(lane.transform.position.x, added.transform.position.x, 3);
 		Assert.True((added.transform.position.z - start) * dir < upstream);
 		end.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
 		Assert.False(item.activeSelf);
