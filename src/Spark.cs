@@ -119,6 +119,7 @@ public class Spark : MonoBehaviour
         ripple = ripplePooler.GetPooledObj();
         ripple.transform.position = new Vector3(pos.x + randomX, pos.y - 1, pos.z + randomZ);
         ripple.SetActive(true);
+        rb.velocity = Vector3.zero;
         rb.AddForceAtPosition(power, pos);
     }
 

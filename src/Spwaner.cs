@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One lane. It fills itself with platforms up to its Terminater, adds another platform each time
-/// an Item enters its trigger, and gives some platforms a coin.
+/// an Item enters its trigger until Stop, and gives some platforms a coin.
 /// </summary>
 public class Spwaner : MonoBehaviour
 {
@@ -60,11 +60,12 @@ public class Spwaner : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag != "Item")
+        if (other.gameObject.tag != "Item" || !canSpwan)
         {
             return;
         }
-        // Each Item entering the trigger adds one platform upstream, spaced by itemDistance.
+        // Until Stop, each Item entering the trigger adds one platform upstream, spaced by
+        // itemDistance.
         Spwan(2, spwanManager.itemDistance);
     }
 

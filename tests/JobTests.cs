@@ -246,6 +246,15 @@ public class JobTests : GameTest
 		Assert.NotEqual(waveY, host.scene.wave.transform.position.y);
 
 		GameObject spawner = GameObject.FindGameObjectWithTag("SparkSpawner");
+		SpraySpawner spray = spawner.GetComponent<SpraySpawner>();
+		Spark spark = Object.Instantiate(spray.clonableSpray).GetComponent<Spark>();
+		spark.center = spawner.transform;
+		spark.ripplePooler = spray.ripplePooler;
+		Rigidbody body = spark.GetComponent<Rigidbody>();
+		body.velocity = Vector3.down * 20;
+		spark.transform.position = Vector3.down * 3;
+		Do("wait 300");
+		Assert.True(body.velocity.y >= 0);
 		host.scene.bgDetact.SendMessage("OnTriggerEnter", spawner.GetComponent<Collider>());
 		Assert.False(spawner.activeSelf);
 		GameObject background = host.scene.background;
