@@ -41,8 +41,7 @@ public class ObjectPool : MonoBehaviour {
 		// With every pooled object active, willGrow adds a new clone; otherwise callers must
 		// handle null.
 		if (willGrow) {
-			GameObject obj = Instantiate();
-			return obj;
+			return Instantiate();
 		}
 		return null;
 	}
@@ -54,8 +53,7 @@ public class ObjectPool : MonoBehaviour {
 		if (isRandom) {
 			idx = Random.Range(0, clonedObjs.Length);
 		}
-		GameObject clonedObj = clonedObjs[idx];
-		GameObject obj = (GameObject) Object.Instantiate(clonedObj);
+		GameObject obj = Object.Instantiate(clonedObjs[idx]);
 		// Clones start inactive so GetPooledObj treats them as free.
 		obj.SetActive(false);
 		pooledObjs.Add(obj);

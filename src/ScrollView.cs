@@ -41,7 +41,7 @@ public class ScrollView : MonoBehaviour {
 		SetElement(null, -1);
 		for (int i = 0; i < list.Length; i++) {
 			CharacterInfo element = list[i];
-			GameObject newObj = (GameObject)Instantiate(sampleElement);
+			GameObject newObj = Instantiate(sampleElement);
 			ScrollViewElement newObjScript = newObj.GetComponent<ScrollViewElement>();
 			element.callback = newObjScript;
 			newObjScript.scrollView = this;
@@ -54,7 +54,7 @@ public class ScrollView : MonoBehaviour {
 	}
 
 	void SetElement (CharacterInfo playerInfo, int idx) {
-		GameObject newObj = (GameObject)Instantiate(sampleElement);
+		GameObject newObj = Instantiate(sampleElement);
 		ScrollViewElement newObjScript = newObj.GetComponent<ScrollViewElement>();
 		
 		newObjScript.scrollView = this;

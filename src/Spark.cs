@@ -103,7 +103,7 @@ public class Spark : MonoBehaviour
         Vector3 cPos = center.position;
         float px = cPos.x + Random.Range(MIN_X, MAX_X);
         float pz = cPos.z + Random.Range(MIN_Z, MAX_Z);
-        mTrans.position = new Vector3(px, (float)startPosY, pz);
+        mTrans.position = new Vector3(px, startPosY, pz);
         mTrans.position = new Vector3(mTrans.position.x, startPosY, mTrans.position.z);
     }
 

@@ -117,7 +117,7 @@ public class SpwanManager : MonoBehaviour , Spwaner.ICallback
             GameObject obj = Instantiate(cloneSpwaner);
             Spwaner spwaner = obj.GetComponent<Spwaner>();
 
-            GameObject terminaterObj = (GameObject)Instantiate(cloneTerminater);
+            GameObject terminaterObj = Instantiate(cloneTerminater);
             spwaner.terminaterTrans = terminaterObj.transform;
             spwaner.scoreManager = scoreManager;
             
