@@ -149,9 +149,9 @@ public class SpwanManager : MonoBehaviour , Spwaner.ICallback
 
     private void SetDirection(Spwaner spwaner)
     {
-        // nextDirection 0 gives left (1), and 1 gives right (-1). A rock lane does not advance
+        // nextDirection 0 gives left, and 1 gives right. A rock lane does not advance
         // nextDirection, so the lane after it keeps the same direction.
-        spwaner.direction = (Spwaner.Direction)(nextDirection == 0 ? 1 : -1);
+        spwaner.direction = nextDirection == 0 ? Spwaner.Direction.left : Spwaner.Direction.right;
         bool isSpawnRock = ShouldSpawnRock();
         if (!isSpawnRock)
         {
