@@ -25,9 +25,9 @@ public class Balance : MonoBehaviour{
 	/// ad reward still adds 1 to catchedCoins.
 	/// </summary>
 	public void Deposit(int deposit){
-		int balance = PlayerPrefs.GetInt( "balance", 0 );
+		int balance = PlayerPrefs.GetInt( PrefabsKey.BALANCE, 0 );
 		balance += deposit;
-		PlayerPrefs.SetInt( "balance", balance );
+		PlayerPrefs.SetInt( PrefabsKey.BALANCE, balance );
 
         catchedCoins++;
 
@@ -43,18 +43,18 @@ public class Balance : MonoBehaviour{
 	/// returns false and keeps 3.
 	/// </summary>
 	public bool Consume(int amount){
-		int balance = PlayerPrefs.GetInt( "balance", 0 );
+		int balance = PlayerPrefs.GetInt( PrefabsKey.BALANCE, 0 );
 		balance -= amount;
 		if (balance < 0)
 			return false;
 
-		PlayerPrefs.SetInt( "balance", balance );
+		PlayerPrefs.SetInt( PrefabsKey.BALANCE, balance );
 		callback.OnBalanceChanged ();
 
 		return true;
 	}
 
 	public static int Inquire(){
-		return PlayerPrefs.GetInt( "balance", 0 );
+		return PlayerPrefs.GetInt( PrefabsKey.BALANCE, 0 );
 	}
 }

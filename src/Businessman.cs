@@ -30,9 +30,9 @@ public class Businessman : MonoBehaviour {
         info.Own();
 
         // Sequence counts successful coin purchases on this device; the first purchase reports 1.
-        int sequence = PlayerPrefs.GetInt("buycharwithcoinamount", 0);
+        int sequence = PlayerPrefs.GetInt(PrefabsKey.COST_COIN_BUY_CHARACTER_AMOUNT, 0);
         sequence++;
-        PlayerPrefs.SetInt("buycharwithcoinamount", sequence);
+        PlayerPrefs.SetInt(PrefabsKey.COST_COIN_BUY_CHARACTER_AMOUNT, sequence);
 
         var eventData = new Dictionary<string, object>();
         eventData.Add(AnalyticsKey.CHARACTER_SKU, info.sku);

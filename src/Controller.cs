@@ -126,7 +126,7 @@ public class Controller : MonoBehaviour{
 	private void Init(){
 		spawnManager.Spwan ();
 
-		int loadedCharacterIdx = PlayerPrefs.GetInt( "loadedcharacter", 0 );
+		int loadedCharacterIdx = PlayerPrefs.GetInt( PrefabsKey.LOADED_CHARACTER, 0 );
 		InitCharacter (loadedCharacterIdx);
 	}
 
@@ -149,7 +149,7 @@ public class Controller : MonoBehaviour{
 			Destroy (player);
 
 		InitCharacter (characterIdx);
-		PlayerPrefs.SetInt ("loadedcharacter", characterIdx);
+		PlayerPrefs.SetInt (PrefabsKey.LOADED_CHARACTER, characterIdx);
 	}
 
 	/// <summary>

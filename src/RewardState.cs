@@ -100,16 +100,16 @@ public class RewardState : IState {
 		// Assumes the stored loaded index is valid for list.
 		int loadedCharIdx =  PlayerPrefs.GetInt(PrefabsKey.LOADED_CHARACTER, 0);
 		var param = new Dictionary<string, object>();
-		param.Add("characterSku", list[loadedCharIdx].sku);
-		param.Add("score", scoreManager.score);
-		param.Add("bestScore", bestScore);
-		param.Add("totalScore", totalScore);
-		param.Add("catchedCoins", balance.catchedCoins);
-		param.Add("unlockAmount", unlockCharacterAmount);
-		param.Add("sessionDuration", controller.durationSession);
-		param.Add("isSecondChance", controller.isKeepScore);
+		param.Add(AnalyticsKey.CHARACTER_SKU, list[loadedCharIdx].sku);
+		param.Add(AnalyticsKey.SCORE, scoreManager.score);
+		param.Add(AnalyticsKey.BEST_SCORE, bestScore);
+		param.Add(AnalyticsKey.TOTAL_SCORE, totalScore);
+		param.Add(AnalyticsKey.CATCHED_COINS, balance.catchedCoins);
+		param.Add(AnalyticsKey.UNLOCK_AMOUNT_EACH_PLAY, unlockCharacterAmount);
+		param.Add(AnalyticsKey.DURATION_SESSION, controller.durationSession);
+		param.Add(AnalyticsKey.IS_SECOND_CHANCE, controller.isKeepScore);
 
-		Analytics.CustomEvent("gameOver", param);
+		Analytics.CustomEvent(AnalyticsKey.GAME_OVER, param);
 	}
 	
 	public void PressedSelectBtn () {

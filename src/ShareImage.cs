@@ -73,7 +73,7 @@ public class ShareImage : MonoBehaviour
 
     private void SetImg()
     {
-        int charSequence = PlayerPrefs.GetInt("loadedcharacter", 0);
+        int charSequence = PlayerPrefs.GetInt(PrefabsKey.LOADED_CHARACTER, 0);
         charIcon.sprite = list[charSequence].icon;
     }
 
