@@ -39,7 +39,7 @@ public class Scene
 		GameObject btnBack = Ui("btnBack"), labelCredit = Ui("labelCredit", "Music and art by the game's friends");
 		GameObject btnCreditLink1 = Ui("btnCreditLink1", "example.com/music");
 		GameObject btnCreditLink2 = Ui("btnCreditLink2", "example.org/art");
-		GameObject scrollView = Make("scrollView", canvas, "ScrollView", true, false);
+		GameObject scrollView = Make("scrollView", canvas, ScrollView.TAG, true, false);
 		content = Make("content", scrollView, ui: true);
 		GameObject btnSelection = Ui("btnSelection"), btnBuy = Ui("btnBuy");
 		Text labelPrice = Ui("labelPrice", "", btnBuy, true).GetComponent<Text>();
@@ -58,7 +58,7 @@ public class Scene
 		// Prefabs: a player per character, the lane's parts, the shop's element and the scenery's.
 		GameObject platform = Item("platform", new Vector3(1, 0.2f, 2));
 		GameObject rock = Item("rock", Vector3.one);
-		GameObject coin = Make("coin", prefabs, "Coin");
+		GameObject coin = Make("coin", prefabs, Coin.TAG);
 		coin.AddComponent<BoxCollider>();
 		coin.AddComponent<Coin>();
 		lanePrefab = Make("lane", prefabs, Spwaner.TAG);
@@ -101,7 +101,7 @@ public class Scene
 
 		// The world.
 		GameObject refPoint = Make("RefPoint", root, "RefPoint");
-		room = Make("Room", root, "Room");
+		room = Make("Room", root, Player.ROOM);
 		room.AddComponent<BoxCollider>();
 		GameObject cameraObj = Make("Camera", root);
 		cameraObj.transform.position = new Vector3(6, 10, -6);
@@ -136,7 +136,7 @@ public class Scene
 
 		// The managers the scripts find by tag.
 		controller = Make("Controller", root, Controller.TAG).AddComponent<Controller>();
-		CharacterList characterList = Make("PlayerList", root, "PlayerList").AddComponent<CharacterList>();
+		CharacterList characterList = Make("PlayerList", root, CharacterList.TAG).AddComponent<CharacterList>();
 		characterList.list = new CharacterInfo[characters.Length];
 		for (int i = 0; i < characters.Length; i++) {
 			GameObject playerPrefab = Make(characters[i].name, prefabs, Player.TAG);

@@ -9,7 +9,7 @@ public class Coin : MonoBehaviour, IRecyclable, Item.ICallback {
 	}
 
 	void OnCollisionEnter(Collision collision){
-		if (collision.gameObject.tag != "Player")
+		if (collision.gameObject.tag != Player.TAG)
 			return;
 
 		gameObject.SetActive (false);

@@ -29,8 +29,8 @@ public class Player : MonoBehaviour {
 	public Transform refPoint { get; set; }
 	
 	void Awake () {
-		scoreManager = Util.FindComponentWithTag<ScoreManager>("ScoreManager");
-		spwanManager = Util.FindComponentWithTag<SpwanManager>("SpawnManager");
+		scoreManager = Util.FindComponentWithTag<ScoreManager>(ScoreManager.TAG);
+		spwanManager = Util.FindComponentWithTag<SpwanManager>(SpwanManager.TAG);
 		mTrans = transform;
 		rb = GetComponent<Rigidbody>();
 		audioSource = GetComponent<AudioSource>();
@@ -65,7 +65,7 @@ public class Player : MonoBehaviour {
 	}
 
 	void OnCollisionEnter (Collision collision) {
-		if (collision.gameObject.tag != "Item") {
+		if (collision.gameObject.tag != Item.TAG) {
 			return;
 		}
 		Item item = collision.gameObject.GetComponent<Item>();
@@ -99,7 +99,7 @@ public class Player : MonoBehaviour {
 	/// Both items and the room floor count as ground.
 	/// </summary>
 	void OnCollisionStay (Collision collision) {
-		if (collision.gameObject.tag != "Item" && collision.gameObject.tag != ROOM) {
+		if (collision.gameObject.tag != Item.TAG && collision.gameObject.tag != ROOM) {
 			return;
 		}
 		grounded = true;
@@ -107,7 +107,7 @@ public class Player : MonoBehaviour {
 	}
 
 	void OnCollisionExit (Collision collision) {
-		if (collision.gameObject.tag != "Item" && collision.gameObject.tag != ROOM) {
+		if (collision.gameObject.tag != Item.TAG && collision.gameObject.tag != ROOM) {
 			return;
 		}
 		grounded = false;

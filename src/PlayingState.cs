@@ -12,8 +12,8 @@ public class PlayingState : IState {
 	
 	public PlayingState (Controller controller) {
 		this.controller = controller;
-		balance = Util.FindComponentWithTag<Balance>("Balance");
-		scoreManager = Util.FindComponentWithTag<ScoreManager>("ScoreManager");
+		balance = Util.FindComponentWithTag<Balance>(Balance.TAG);
+		scoreManager = Util.FindComponentWithTag<ScoreManager>(ScoreManager.TAG);
 		zoomAnim = controller.cameraTrans.GetComponent<Animation>();
 	}
 	

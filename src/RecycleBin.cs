@@ -13,7 +13,7 @@ public class RecycleBin : MonoBehaviour {
 	SpwanManager spwanManager;
 	
 	void Awake () {
-		spwanManager = Util.FindComponentWithTag<SpwanManager>("SpawnManager");
+		spwanManager = Util.FindComponentWithTag<SpwanManager>(SpwanManager.TAG);
 
 		var refPos = GameObject.FindGameObjectWithTag("RefPoint");
 

@@ -22,10 +22,10 @@ public class RewardState : IState {
 
 	public RewardState (Controller controller) {
 		this.controller = controller;
-		scoreManager = Util.FindComponentWithTag<ScoreManager>("ScoreManager");
-		balance = Util.FindComponentWithTag<Balance>("Balance");
+		scoreManager = Util.FindComponentWithTag<ScoreManager>(ScoreManager.TAG);
+		balance = Util.FindComponentWithTag<Balance>(Balance.TAG);
 		anim = controller.imgTarChar.GetComponent<Animation>();
-		list = Util.FindComponentWithTag<CharacterList>("PlayerList").list;
+		list = Util.FindComponentWithTag<CharacterList>(CharacterList.TAG).list;
 		charIcon = controller.imgTarChar.GetComponent<Image>();
 		this.nameLabel = controller.labelName.GetComponent<Text>();
 	}

@@ -25,7 +25,7 @@ public class ScrollView : MonoBehaviour {
 
 	void Awake () {
 		selectedCharIdx = 0;
-		list = Util.FindComponentWithTag<CharacterList>("PlayerList").list;
+		list = Util.FindComponentWithTag<CharacterList>(CharacterList.TAG).list;
 		characterAmount = list.Length;
 	}
 

@@ -10,8 +10,8 @@ public class SelectionState : IState {
 
 	public SelectionState (Controller controller) {
 		this.controller = controller;
-		businessman = Util.FindComponentWithTag<Businessman>("Businessman");
-		ads = Util.FindComponentWithTag<AdsManager>("AdsManager");
+		businessman = Util.FindComponentWithTag<Businessman>(Businessman.TAG);
+		ads = Util.FindComponentWithTag<AdsManager>(AdsManager.TAG);
 		coinExtraBtn = controller.coinBtn.transform.FindChild("imgCross").gameObject;
 	}
 	

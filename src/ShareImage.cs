@@ -40,7 +40,7 @@ public class ShareImage : MonoBehaviour
     {
         // SetImg indexes this list with the saved "loadedcharacter" value, so that value must stay
         // within the list's bounds.
-        list = Util.FindComponentWithTag<CharacterList>("PlayerList").list;
+        list = Util.FindComponentWithTag<CharacterList>(CharacterList.TAG).list;
     }
 
     private void Start()

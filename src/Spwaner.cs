@@ -60,7 +60,7 @@ public class Spwaner : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag != "Item" || !canSpwan)
+        if (other.gameObject.tag != Item.TAG || !canSpwan)
         {
             return;
         }

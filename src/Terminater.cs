@@ -22,7 +22,7 @@ public class Terminater : MonoBehaviour {
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag != "Item")
+        if (other.gameObject.tag != Item.TAG)
         {
             return;
         }

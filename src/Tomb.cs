@@ -14,7 +14,7 @@ public class Tomb : MonoBehaviour
 
 	void Awake ()
 	{
-		controller = Util.FindComponentWithTag<Controller>("Controller");
+		controller = Util.FindComponentWithTag<Controller>(Controller.TAG);
 		Replace();
 	}
 	
@@ -22,14 +22,14 @@ public class Tomb : MonoBehaviour
 	{
 		switch (other.gameObject.tag) 
 		{
-		case "Player":
+		case Player.TAG:
 			other.gameObject.SetActive(false);
 			sparkDiedTrans.position = other.transform.position;
 			sparkDiedTrans.gameObject.SetActive(true);
 			// Game over waits for the death animation, polled every 0.1 seconds.
 			StartCoroutine("WaitForAnimEnd");
 			break;
-		case "Coin":
+		case Coin.TAG:
 			other.gameObject.SetActive(false);
 			break;
 		}
