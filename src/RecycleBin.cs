@@ -1,11 +1,11 @@
 using UnityEngine;
 
+/// <summary>
+/// Recycles anything carrying IRecyclable that enters its trigger.
+/// </summary>
 [RequireComponent(typeof(BoxCollider))]
 [RequireComponent(typeof(Rigidbody))]
 public class RecycleBin : MonoBehaviour {
-	/// <summary>
-	/// Recycles anything carrying IRecyclable that enters its trigger.
-	/// </summary>
 	public const string TAG = "RecycleBin";
 
 	public int distance; // assigned in inspector screen
@@ -15,12 +15,12 @@ public class RecycleBin : MonoBehaviour {
 	void Awake () {
 		spwanManager = Util.FindComponentWithTag<SpwanManager>(SpwanManager.TAG);
 
-		var refPos = GameObject.FindGameObjectWithTag("RefPoint");
+		var refObject = GameObject.FindGameObjectWithTag("RefPoint");
 
 		// Sits behind the reference point by distance road spacings, e.g. distance 3 puts it 3 *
 		// DIS_EACH_ROAD opposite Player.DIRECTION.
 		transform.position = 
-			new Ray(refPos.transform.position, Player.DIRECTION)
+			new Ray(refObject.transform.position, Player.DIRECTION)
 				.GetPoint(-spwanManager.DIS_EACH_ROAD * distance);
 	}
 

@@ -234,14 +234,14 @@ public class Spwaner : MonoBehaviour
 
     private void InitItem(GameObject obj, Item item, Vector3 position, bool isRock)
     {
-        Vector3 rotation = Vector3.zero;
+        Vector3 offset = Vector3.zero;
         if (isRock)
         {
             // Rocks are offset by (0.5, -2, 0.5), get no coin and are never moved.
-            rotation = new Vector3(0.5f, -2, 0.5f);
+            offset = new Vector3(0.5f, -2, 0.5f);
         }
         item.isRock = isRock;
-        obj.transform.position = rotation + position;
+        obj.transform.position = offset + position;
         item.direction = itemMoveVector;
         item.speed = itemSpeed;
         obj.SetActive(true);
